@@ -42,7 +42,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
                 // 一个月内摩托车驾驶年限到期的有：1.根据“是否有摩托车驾驶证”条件查询
                 int totalRecords = 0;
-                List<StudentInfo> studentInfos = StudentFactory.GetListByPaging( string.Format(" and ismoto=1 and datediff(day,'{0}',motoenddate) < 30 " , DateTime.Now.ToString()) , 1, 50, out totalRecords);
+                List<StudentInfo> studentInfos = StudentFactory.GetListByPaging( string.Format(" and ismoto=1 and datediff(day,'{0}',motoenddate) < 30 " , DateTime.Now.ToString()) , 1, 50, ref totalRecords);
                 if (totalRecords > 0)
                 {
                     StringBuilder sb = new StringBuilder();

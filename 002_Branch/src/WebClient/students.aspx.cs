@@ -25,17 +25,20 @@ namespace SelriTor.DrivingSchool.WebClient
 
 		bool IsDelete = false;
 
+		protected void Page_Init(object sender, System.EventArgs e)
+		{
+			if (CurrentLoginMember != null)
+			{
+				if (CurrentLoginMember.Permission.DeleteStudentInfo) IsDelete = true;
+			}
+		}
+
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			Security.NotLoginRedirect();
 
 			if (!Page.IsPostBack)
 			{
-				if (CurrentLoginMember != null)
-				{
-					if (CurrentLoginMember.Permission.DeleteStudentInfo) IsDelete = true;
-				}
-
 				LoadSearchAreaData();
 				LoadPageData();
 			}

@@ -60,7 +60,7 @@ namespace SelriTor.DrivingSchool.WebClient
             int pagesize = 100;
             int pageindex = pager.CurrentPageIndex;
             int recordCount = 0;
-            dgStudents.DataSource = ExamFactory.GetListByPaging(sqlwhere, pageindex, pagesize, ref recordCount);
+            dgStudents.DataSource = ExamFactory.GetListByPaging(sqlwhere, pageindex, pagesize, out recordCount);
             dgStudents.DataBind();
 
             pager.RecordCount = recordCount;

@@ -78,7 +78,7 @@ namespace SelriTor.DrivingSchool.WebClient
             int pageIndex = pager.CurrentPageIndex;
             int rows = 0;
 
-            dgStudents.DataSource = ExamFactory.GetListByPaging(strWhere, pageIndex, pageSize, ref rows);
+            dgStudents.DataSource = ExamFactory.GetListByPaging(strWhere, pageIndex, pageSize, out rows);
             dgStudents.DataBind();
 
             pager.RecordCount = rows;

@@ -61,6 +61,10 @@ namespace SelriTor.DrivingSchool.WebClient
                 txtstudentname.Text = s.studentname;
                 txtstudentno.Text = s.studentno;
                 txtstudentpin.Text = s.studentpin;
+                txtpostcode.Text = s.postcode;
+                txtjuzhucode.Text = s.juzhucode;
+                txtintroducer.Text = s.introducer;
+                txtxuefei.Text = s.xuefei;
                 if (s.ismoto)
                 {
                     txtmotoenddate.Text = s.motoenddate.ToString("yyyy-MM-dd");
