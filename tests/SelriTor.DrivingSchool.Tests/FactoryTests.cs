@@ -12,17 +12,7 @@ namespace SelriTor.DrivingSchool.Tests
     {
         private static int NewStudent(string name, DateTime signupdate, int schoolid = 0)
         {
-            StudentInfo s = new StudentInfo();
-            s.studentname = name;
-            s.signupdate = signupdate;
-            s.schoolid = schoolid;
-            s.cityarea = "本地";
-            int id = StudentFactory.Add(s);
-            ExamInfo exam = new ExamInfo();
-            exam.studentid = id;
-            exam.studentname = name;
-            ExamFactory.Add(exam);
-            return id;
+            return SiteStudentTests.Student(name, "本地", false, schoolid, signupdate);
         }
 
         [Fact]
@@ -91,10 +81,7 @@ namespace SelriTor.DrivingSchool.Tests
         [Fact]
         public void FeesAreKeptAndSummedPerSubjectBetweenTwoWholeDays()
         {
-            SchoolInfo school = new SchoolInfo();
-            school.schoolname = "统计分校";
-            SchoolFactory.AddSchool(school);
-            int schoolid = SchoolFactory.GetAll().Find(x => x.schoolname == "统计分校").schoolid;
+            int schoolid = SiteStudentTests.School("统计分校");
             int inSchool = NewStudent("统计甲", DateTime.Now, schoolid), other = NewStudent("统计乙", DateTime.Now);
 
             FinancePayInfo pay = new FinancePayInfo();
@@ -108,12 +95,7 @@ namespace SelriTor.DrivingSchool.Tests
             Assert.Equal(100, FinancePayFactory.Get(inSchool, 1).km1debt);
             Assert.Null(FinancePayFactory.Get(inSchool, 2));
 
-            Action<int, int, int, int, DateTime> add = (student, payment, paystatus, kmstatus, date) =>
-            {
-                FinancePayListInfo item = new FinancePayListInfo();
-                item.studentid = student; item.payment = payment; item.paystatus = paystatus; item.kmstatus = kmstatus; item.paydate = date;
-                FinancePayListFactory.Add(item);
-            };
+            Action<int, int, int, int, DateTime> add = SiteStudentTests.Pay;
             add(inSchool, 200, 1, 1, new DateTime(2003, 1, 1, 8, 0, 0));
             add(inSchool, 50, 1, 1, new DateTime(2003, 1, 2, 23, 59, 0));
             add(inSchool, 30, 2, 0, new DateTime(2003, 1, 2));

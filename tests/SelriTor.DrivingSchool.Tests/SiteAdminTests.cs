@@ -19,13 +19,6 @@ namespace SelriTor.DrivingSchool.Tests
             MemberFactory.AddMember(m);
         }
 
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
-            return form;
-        }
-
         [Fact]
         public void LoginRefusesEmptyWrongAndDisabledThenLogoutEndsTheSession()
         {
@@ -88,10 +81,10 @@ namespace SelriTor.DrivingSchool.Tests
             NewMember("pwduser", "old");
             WebSession web = WebSession.LoggedIn("pwduser", "old");
             web.Get("modifypwd.aspx");
-            Assert.Contains("两次输入的密码不相同", web.Submit("btnSave", Form("txtMemberpwd", "new1", "txtMemberpwd2", "new2")));
+            Assert.Contains("两次输入的密码不相同", web.Submit("btnSave", WebSession.Form("txtMemberpwd", "new1", "txtMemberpwd2", "new2")));
             Assert.Equal(Utils.MD5("old"), MemberFactory.GetMemberByMembername("pwduser").Memberpwd);
             web.Get("modifypwd.aspx");
-            Assert.Contains("成功修改密码", web.Submit("btnSave", Form("txtMemberpwd", "new1", "txtMemberpwd2", "new1")));
+            Assert.Contains("成功修改密码", web.Submit("btnSave", WebSession.Form("txtMemberpwd", "new1", "txtMemberpwd2", "new1")));
             Assert.Contains("登录帐号或者密码错误", WebSession.LoggedIn("pwduser", "old").Html);
             Assert.EndsWith("/main.aspx", WebSession.LoggedIn("pwduser", "new1").Url);
         }
@@ -101,7 +94,7 @@ namespace SelriTor.DrivingSchool.Tests
         {
             WebSession admin = WebSession.LoggedIn();
             admin.Get("memberedit.aspx?action=add");
-            Assert.Contains("添加管理员帐号成功", admin.Submit("btnSave", Form("txtMembername", "clerk", "txtMemberpwd", "pwd", "txtJobName", "文员", "chkAddStudentInfo", "on")));
+            Assert.Contains("添加管理员帐号成功", admin.Submit("btnSave", WebSession.Form("txtMembername", "clerk", "txtMemberpwd", "pwd", "txtJobName", "文员", "chkAddStudentInfo", "on")));
             MemberInfo clerk = MemberFactory.GetMemberByMembername("clerk");
             Assert.True(clerk.Permission.AddStudentInfo);
             Assert.False(clerk.Permission.SchoolManage);
@@ -115,7 +108,7 @@ namespace SelriTor.DrivingSchool.Tests
 
             admin.Get("memberedit.aspx?action=edit&membername=clerk");
             Assert.Contains("value=\"文员\"", admin.Html);
-            admin.Submit("btnSave", Form("txtMemberpwd", "", "chkSchoolManage", "on"));
+            admin.Submit("btnSave", WebSession.Form("txtMemberpwd", "", "chkSchoolManage", "on"));
             clerk = MemberFactory.GetMemberByMembername("clerk");
             Assert.True(clerk.Permission.SchoolManage && clerk.Permission.AddStudentInfo);
             Assert.Equal(Utils.MD5("pwd"), clerk.Memberpwd);
@@ -133,10 +126,10 @@ namespace SelriTor.DrivingSchool.Tests
         {
             WebSession web = WebSession.LoggedIn();
             web.Get("schools.aspx");
-            web.Submit("btnAdd", Form("txtschoolname", "东区分校", "txtschoolmanager", "李校长"));
+            web.Submit("btnAdd", WebSession.Form("txtschoolname", "东区分校", "txtschoolmanager", "李校长"));
             Assert.Contains("李校长", web.Row("东区分校"));
             web.Click("编辑", "东区分校");
-            web.Click("更新", "value=\"东区分校\"", Form(web.RowField("value=\"东区分校\"", "txtschoolname"), "东城分校"));
+            web.Click("更新", "value=\"东区分校\"", WebSession.Form(web.RowField("value=\"东区分校\"", "txtschoolname"), "东城分校"));
             SchoolInfo school = SchoolFactory.GetAll().Find(x => x.schoolname == "东城分校");
             Assert.Equal("李校长", school.schoolmanager);
             Assert.Contains(">东城分校</option>", web.Get("studentedit.aspx?action=add"));
@@ -152,13 +145,13 @@ namespace SelriTor.DrivingSchool.Tests
         {
             WebSession web = WebSession.LoggedIn();
             web.Get("cars.aspx");
-            Assert.Contains("新增教练车成功", web.Submit("btnAdd", Form("txtcarno", "粤B-12345", "txtyearcheckenddate", "2027-03-01", "txtmanager", "赵教练", "txtmanagerphone", "13800000000")));
+            Assert.Contains("新增教练车成功", web.Submit("btnAdd", WebSession.Form("txtcarno", "粤B-12345", "txtyearcheckenddate", "2027-03-01", "txtmanager", "赵教练", "txtmanagerphone", "13800000000")));
             CarInfo car = CarFactory.GetAll().Find(x => x.carno == "粤B-12345");
             Assert.Equal(new DateTime(2027, 3, 1), car.yearcheckenddate);
             web.Get("cars.aspx");
             web.Click("编辑", "粤B-12345");
             string row = "value=\"粤B-12345\"";
-            web.Click("更新", row, Form(web.RowField(row, "txtmanager"), "钱教练", web.RowField(row, "txtyearcheckenddate"), "2027-04-02"));
+            web.Click("更新", row, WebSession.Form(web.RowField(row, "txtmanager"), "钱教练", web.RowField(row, "txtyearcheckenddate"), "2027-04-02"));
             car = CarFactory.GetById(car.carid);
             Assert.Equal("钱教练", car.manager);
             Assert.Equal(new DateTime(2027, 4, 2), car.yearcheckenddate);

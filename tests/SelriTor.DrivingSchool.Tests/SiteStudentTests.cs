@@ -9,7 +9,8 @@ namespace SelriTor.DrivingSchool.Tests
     /// <summary>Jobs 8-15 over HTTP against the site run.sh test starts.</summary>
     public class SiteStudentTests
     {
-        private static int Student(string name, string area = "本地", bool posted = false, int schoolid = 0, DateTime? signupdate = null)
+        /// <summary>A student as studentedit.aspx enrols one: the Students row and its Exams row.</summary>
+        internal static int Student(string name, string area = "本地", bool posted = false, int schoolid = 0, DateTime? signupdate = null)
         {
             StudentInfo s = new StudentInfo();
             s.studentname = name;
@@ -25,7 +26,7 @@ namespace SelriTor.DrivingSchool.Tests
             return id;
         }
 
-        private static int School(string name)
+        internal static int School(string name)
         {
             SchoolInfo school = new SchoolInfo();
             school.schoolname = name;
@@ -33,18 +34,11 @@ namespace SelriTor.DrivingSchool.Tests
             return SchoolFactory.GetAll().Find(x => x.schoolname == name).schoolid;
         }
 
-        private static void Pay(int studentid, int payment, int paystatus, int kmstatus, DateTime paydate)
+        internal static void Pay(int studentid, int payment, int paystatus, int kmstatus, DateTime paydate)
         {
             FinancePayListInfo item = new FinancePayListInfo();
             item.studentid = studentid; item.payment = payment; item.paystatus = paystatus; item.kmstatus = kmstatus; item.paydate = paydate;
             FinancePayListFactory.Add(item);
-        }
-
-        private static Dictionary<string, string> Form(params string[] pairs)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
-            return form;
         }
 
         private static string Label(WebSession web, string id)
@@ -67,7 +61,7 @@ namespace SelriTor.DrivingSchool.Tests
             byte[] photo = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3, 4 };
             WebSession web = WebSession.LoggedIn();
             web.Get("studentedit.aspx?action=add");
-            web.Submit("btnSave", Form("txtstudentname", "王小五", "txtsignupdate", "2026-11-20", "ddlcityarea", "外地", "ddlschool", schoolid.ToString(), "ddlcartype", "C1",
+            web.Submit("btnSave", WebSession.Form("txtstudentname", "王小五", "txtsignupdate", "2026-11-20", "ddlcityarea", "外地", "ddlschool", schoolid.ToString(), "ddlcartype", "C1",
                 "txtstudentpin", "440100200001010011", "txtaddress", "广州市", "txtphone", "13900000000", "txtpostcode", "510000", "txtmotoenddate", "2027-01-05",
                 "txtjuzhucode", "JZ01", "txtintroducer", "李四", "txtxuefei", "3000", "txtremark", "夜班"), "", "", "fuPhoto", photo);
             Assert.Contains("录入学员信息成功", web.Html);
@@ -83,7 +77,7 @@ namespace SelriTor.DrivingSchool.Tests
             web.Get("studentedit.aspx?action=edit&studentid=" + s.studentid);
             foreach (string shown in new[] { "value=\"510000\"", "value=\"JZ01\"", "value=\"李四\"", "value=\"3000\"", "value=\"2027-01-05\"", "selected=\"selected\" value=\"外地\"" })
                 Assert.Contains(shown, web.Html);
-            Assert.Contains("修改学员信息成功", web.Submit("btnSave", Form("txtphone", "13800000000")));
+            Assert.Contains("修改学员信息成功", web.Submit("btnSave", WebSession.Form("txtphone", "13800000000")));
             StudentInfo edited = StudentFactory.GetById(s.studentid);
             Assert.Equal("13800000000", edited.phone);
             Assert.Equal(new[] { "510000", "JZ01", "李四", "3000", s.photopath, "外地" }, new[] { edited.postcode, edited.juzhucode, edited.introducer, edited.xuefei, edited.photopath, edited.cityarea });
@@ -102,11 +96,11 @@ namespace SelriTor.DrivingSchool.Tests
 
             WebSession web = WebSession.LoggedIn();
             web.Get("students.aspx");
-            web.Submit("btnSearch", Form("txtStartDate", "2005-6-1", "txtEndDate", "2005-6-5"));
+            web.Submit("btnSearch", WebSession.Form("txtStartDate", "2005-6-1", "txtEndDate", "2005-6-5"));
             Assert.Contains("列表甲", web.Html);
             Assert.DoesNotContain("列表乙", web.Html);
             web.Get("studentsearch.aspx");
-            web.Submit("btnSearch", Form("txtKw", "列表", "ddlschool", schoolid.ToString(), "ddlcityarea", "本增"));
+            web.Submit("btnSearch", WebSession.Form("txtKw", "列表", "ddlschool", schoolid.ToString(), "ddlcityarea", "本增"));
             Assert.Contains("列表甲", web.Html);
             Assert.DoesNotContain("列表乙", web.Html);
 
@@ -115,7 +109,7 @@ namespace SelriTor.DrivingSchool.Tests
                 new[] { Label(web, "lblstudentname"), Label(web, "lblschool"), Label(web, "lblexamkm1"), Label(web, "lblscorekm1"), Label(web, "lblkm1total"), Label(web, "lblkm1debt") });
 
             web.Get("students.aspx");
-            web.Submit("btnSearch", Form("txtKw", "列表"));
+            web.Submit("btnSearch", WebSession.Form("txtKw", "列表"));
             web.Click("删除", ">列表甲<");
             Assert.DoesNotContain("列表甲", web.Html);
             Assert.Contains("列表乙", web.Html);
@@ -224,14 +218,14 @@ namespace SelriTor.DrivingSchool.Tests
             Assert.Contains("financepay.aspx?km=km2&amp;studentid=" + a + "\"", web.Row(">缴费甲<"));
 
             web.Get("financepay.aspx?km=km2&studentid=" + a);
-            web.Submit("btnGet", Form("txtYingshou", "800", "txtYiShou", "300"));
-            web.Submit("btnGet", Form("txtYiShou", "200"));
+            web.Submit("btnGet", WebSession.Form("txtYingshou", "800", "txtYiShou", "300"));
+            web.Submit("btnGet", WebSession.Form("txtYiShou", "200"));
             FinancePayInfo get = FinancePayFactory.Get(a, 1);
             Assert.Equal(new[] { 800, 300 }, new[] { get.km2total, get.km2debt });
             Assert.Equal(new[] { 300, 200 }, FinancePayListFactory.GetAll(a, 1, 2).ConvertAll(x => x.payment));
             Assert.Contains("应收科目二业务费 800 元，欠款 300 元", web.Html);
 
-            web.Submit("btnPay", Form("txtYingfu", "150", "txtYifu", "150"));
+            web.Submit("btnPay", WebSession.Form("txtYingfu", "150", "txtYifu", "150"));
             FinancePayInfo paid = FinancePayFactory.Get(a, 2);
             Assert.Equal(new[] { 150, 0 }, new[] { paid.km2total, paid.km2debt });
             Assert.Single(FinancePayListFactory.GetAll(a, 2, 2));
@@ -252,10 +246,10 @@ namespace SelriTor.DrivingSchool.Tests
 
             WebSession web = WebSession.LoggedIn();
             web.Get("financestat.aspx");
-            web.Submit("btnSearch", Form("txtStartDate", "2006-02-01", "txtEndDate", "2006-02-02", "ddlschool", schoolid.ToString()));
+            web.Submit("btnSearch", WebSession.Form("txtStartDate", "2006-02-01", "txtEndDate", "2006-02-02", "ddlschool", schoolid.ToString()));
             Assert.Contains("<td>科目二</td><td>250</td><td>40</td>", web.Html);
             Assert.Contains("<td>学费</td><td>0</td><td>0</td>", web.Html);
-            web.Submit("btnSearch", Form("ddlschool", "0"));
+            web.Submit("btnSearch", WebSession.Form("ddlschool", "0"));
             Assert.Contains("<td>科目二</td><td>1250</td><td>40</td>", web.Html);
             Assert.Contains("<td>学费</td><td>0</td><td>60</td>", web.Html);
         }

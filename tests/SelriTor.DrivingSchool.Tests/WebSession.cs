@@ -24,6 +24,14 @@ namespace SelriTor.DrivingSchool.Tests
             return web;
         }
 
+        /// <summary>Form fields from name, value pairs.</summary>
+        public static Dictionary<string, string> Form(params string[] pairs)
+        {
+            var form = new Dictionary<string, string>();
+            for (int i = 0; i < pairs.Length; i += 2) form[pairs[i]] = pairs[i + 1];
+            return form;
+        }
+
         public string Get(string path)
         {
             return Read(client.GetAsync(new Uri(new Uri(SiteUrl), path)).Result);
@@ -80,11 +88,11 @@ namespace SelriTor.DrivingSchool.Tests
                 var options = Regex.Matches(m.Groups[1].Value, "<option[^>]*>", RegexOptions.IgnoreCase);
                 string value = null;
                 foreach (Match o in options)
-                    if (value == null || Regex.IsMatch(o.Value, "\\sselected", RegexOptions.IgnoreCase) && !form.ContainsKey("\0"))
-                    {
-                        value = Attr(o.Value, "value");
-                        if (Regex.IsMatch(o.Value, "\\sselected", RegexOptions.IgnoreCase)) break;
-                    }
+                {
+                    bool selected = Regex.IsMatch(o.Value, "\\sselected", RegexOptions.IgnoreCase);
+                    if (value == null || selected) value = Attr(o.Value, "value");
+                    if (selected) break;
+                }
                 form[Attr(m.Value, "name")] = value ?? "";
             }
             foreach (Match m in Regex.Matches(Html, "<textarea[^>]*>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
