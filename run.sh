@@ -54,8 +54,9 @@ case "$1" in
     DATA=$(mktemp -d)
     start
     set +e
-    dotnet test "$ROOT/tests/SelriTor.DrivingSchool.Tests/SelriTor.DrivingSchool.Tests.csproj" -c Release --no-build
-    rc=$?
+    dotnet test "$ROOT/tests/SelriTor.DrivingSchool.Tests/SelriTor.DrivingSchool.Tests.csproj" -c Release --no-build | tee "$RUN/test.log"
+    rc=${PIPESTATUS[0]}
+    sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+).*/\2 passed, \1 failed/p' "$RUN/test.log"
     stop
     rm -rf "$DATA"
     exit $rc ;;
