@@ -48,7 +48,7 @@ namespace SelriTor.DrivingSchool.WebClient
                     StringBuilder sb = new StringBuilder();
                     foreach(StudentInfo studentInfo in studentInfos)
                     {
-                        sb.Append(studentInfo.studentname + ",");
+                        sb.Append(Server.HtmlEncode(studentInfo.studentname) + ",");
                     }
                     lblMotoStudents.Text = sb.ToString();
                 }

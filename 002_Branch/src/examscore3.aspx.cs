@@ -76,6 +76,9 @@ namespace SelriTor.DrivingSchool.WebClient
 
             string startDate = txtStartDate.Text.Trim();
             string endDate = txtEndDate.Text.Trim();
+            DateTime date;
+            if (!DateTime.TryParse(startDate + " 0:00:00", out date)) startDate = string.Empty;
+            if (!DateTime.TryParse(endDate + " 23:59:59", out date)) endDate = string.Empty;
             if (startDate != string.Empty && endDate != string.Empty)
             {
                 where += string.Format(" and km3date >= {0} and km3date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(startDate + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(endDate + " 23:59:59")));
@@ -140,7 +143,7 @@ namespace SelriTor.DrivingSchool.WebClient
                         int id = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
                         List<int> list = new List<int>();
                         list.Add(id);
-                        ExamFactory.BatchUpdateKM3Score(0, list);
+                        ExamFactory.BatchUpdateKM3Score(2, list);
                         ExamFactory.BatchUpdateKM3Times(list);
                         ExamFactory.BatchUpdateKM3Date(0, list);
                         LoadPageData();
@@ -197,6 +200,7 @@ namespace SelriTor.DrivingSchool.WebClient
             }
 
             ExamFactory.BatchUpdateKM3Score(1, list);
+            ExamFactory.BatchUpdateKM3Times(list);
             ClientScript.RegisterStartupScript(this.GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目三成绩批量提交成功！');window.location.href='examscore3.aspx';</script>");
         }
 
@@ -219,6 +223,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
             ExamFactory.BatchUpdateKM3Date(0, list);
             ExamFactory.BatchUpdateKM3Score(2, list);
+            ExamFactory.BatchUpdateKM3Times(list);
             ClientScript.RegisterStartupScript(this.GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目三成绩批量提交成功！');window.location.href='examscore3.aspx';</script>");
         }
 

@@ -96,7 +96,7 @@ namespace SelriTor.DrivingSchool.WebClient
             {
                 MemberInfo member = new MemberInfo();
                 member.Membername = txtMembername.Text.Trim();
-                member.Memberpwd = Utils.MD5(txtMemberpwd.Text.Trim());
+                member.Memberpwd = Utils.HashPassword(txtMemberpwd.Text.Trim());
                 member.JobName = txtJobName.Text.Trim();
                 member.IsFobiden = chkIsFobiden.Checked;
 
@@ -130,7 +130,7 @@ namespace SelriTor.DrivingSchool.WebClient
                     member.Membername = txtMembername.Text.Trim();
                     if (txtMemberpwd.Text.Trim() != string.Empty)
                     {
-                        member.Memberpwd = Utils.MD5(txtMemberpwd.Text.Trim());
+                        member.Memberpwd = Utils.HashPassword(txtMemberpwd.Text.Trim());
                     }
                     member.JobName = txtJobName.Text.Trim();
                     member.IsFobiden = chkIsFobiden.Checked;

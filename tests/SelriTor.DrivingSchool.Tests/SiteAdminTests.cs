@@ -9,7 +9,7 @@ namespace SelriTor.DrivingSchool.Tests
     /// <summary>Jobs 1-7 and 16 over HTTP against the site run.sh test starts.</summary>
     public class SiteAdminTests
     {
-        private static void NewMember(string name, string pwd, bool fobiden = false)
+        internal static void NewMember(string name, string pwd, bool fobiden = false)
         {
             MemberInfo m = new MemberInfo();
             m.Membername = name;
@@ -29,6 +29,10 @@ namespace SelriTor.DrivingSchool.Tests
 
             WebSession web = WebSession.LoggedIn();
             Assert.EndsWith("/main.aspx", web.Url);
+            string upgraded = MemberFactory.GetMemberByMembername("admin").Memberpwd;
+            Assert.NotEqual(Utils.MD5("admin"), upgraded);
+            Assert.EndsWith("/main.aspx", WebSession.LoggedIn().Url);
+            Assert.Equal(upgraded, MemberFactory.GetMemberByMembername("admin").Memberpwd);
             web.Get("students.aspx");
             Assert.EndsWith("/students.aspx", web.Url);
             web.Get("dslogout.aspx");
@@ -47,7 +51,7 @@ namespace SelriTor.DrivingSchool.Tests
             car.yearcheckenddate = DateTime.Now.AddDays(90);
             CarFactory.Add(car);
             StudentInfo s = new StudentInfo();
-            s.studentname = "摩托到期";
+            s.studentname = "摩托<到期>";
             s.ismoto = true;
             s.motoenddate = DateTime.Now.AddDays(5);
             StudentFactory.Add(s);
@@ -59,7 +63,7 @@ namespace SelriTor.DrivingSchool.Tests
                 Assert.Contains("href=\"" + link.Replace("&", "&amp;") + "\"", web.Html);
             web.Get("SysInfo.aspx");
             Assert.Contains("欢迎 admin 登录系统，您的身份是：系统管理员", web.Html);
-            Assert.Contains("摩托到期,", web.Html);
+            Assert.Contains("摩托&lt;到期&gt;,", web.Html);
             Assert.Contains("粤A-DUE01,", web.Html);
             Assert.DoesNotContain("粤A-LATER", web.Html);
         }
@@ -82,11 +86,12 @@ namespace SelriTor.DrivingSchool.Tests
             WebSession web = WebSession.LoggedIn("pwduser", "old");
             web.Get("modifypwd.aspx");
             Assert.Contains("两次输入的密码不相同", web.Submit("btnSave", WebSession.Form("txtMemberpwd", "new1", "txtMemberpwd2", "new2")));
-            Assert.Equal(Utils.MD5("old"), MemberFactory.GetMemberByMembername("pwduser").Memberpwd);
+            Assert.True(Utils.CheckPassword("old", MemberFactory.GetMemberByMembername("pwduser").Memberpwd));
             web.Get("modifypwd.aspx");
             Assert.Contains("成功修改密码", web.Submit("btnSave", WebSession.Form("txtMemberpwd", "new1", "txtMemberpwd2", "new1")));
             Assert.Contains("登录帐号或者密码错误", WebSession.LoggedIn("pwduser", "old").Html);
             Assert.EndsWith("/main.aspx", WebSession.LoggedIn("pwduser", "new1").Url);
+            Assert.NotEqual(Utils.MD5("new1"), MemberFactory.GetMemberByMembername("pwduser").Memberpwd);
         }
 
         [Fact]
@@ -96,6 +101,7 @@ namespace SelriTor.DrivingSchool.Tests
             admin.Get("memberedit.aspx?action=add");
             Assert.Contains("添加管理员帐号成功", admin.Submit("btnSave", WebSession.Form("txtMembername", "clerk", "txtMemberpwd", "pwd", "txtJobName", "文员", "chkAddStudentInfo", "on")));
             MemberInfo clerk = MemberFactory.GetMemberByMembername("clerk");
+            Assert.NotEqual(Utils.MD5("pwd"), clerk.Memberpwd);
             Assert.True(clerk.Permission.AddStudentInfo);
             Assert.False(clerk.Permission.SchoolManage);
 
@@ -105,13 +111,15 @@ namespace SelriTor.DrivingSchool.Tests
             Assert.Contains("您没有管理分校的操作权限", web.Html);
             web.Get("members.aspx");
             Assert.Contains("您没有管理员管理的操作权限", web.Html);
+            Assert.Contains("您没有学员财务的操作权限", web.Get("finance.aspx"));
+            Assert.Contains("您没有科目二业务费收款的操作权限", web.Get("financepay.aspx?km=km2&studentid=1"));
 
             admin.Get("memberedit.aspx?action=edit&membername=clerk");
             Assert.Contains("value=\"文员\"", admin.Html);
             admin.Submit("btnSave", WebSession.Form("txtMemberpwd", "", "chkSchoolManage", "on"));
             clerk = MemberFactory.GetMemberByMembername("clerk");
             Assert.True(clerk.Permission.SchoolManage && clerk.Permission.AddStudentInfo);
-            Assert.Equal(Utils.MD5("pwd"), clerk.Memberpwd);
+            Assert.True(Utils.CheckPassword("pwd", clerk.Memberpwd));
             web.Get("schools.aspx");
             Assert.EndsWith("/schools.aspx", web.Url);
 

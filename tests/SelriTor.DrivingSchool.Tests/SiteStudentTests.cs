@@ -65,6 +65,12 @@ namespace SelriTor.DrivingSchool.Tests
                 "txtstudentpin", "440100200001010011", "txtaddress", "广州市", "txtphone", "13900000000", "txtpostcode", "510000", "txtmotoenddate", "2027-01-05",
                 "txtjuzhucode", "JZ01", "txtintroducer", "李四", "txtxuefei", "3000", "txtremark", "夜班"), "", "", "fuPhoto", photo);
             Assert.Contains("录入学员信息成功", web.Html);
+            web.Get("studentedit.aspx?action=add");
+            web.Submit("btnSave", WebSession.Form("txtstudentname", "文本照片"), "", "", "fuPhoto", new byte[] { 0x61, 0x62 }, "notes.txt");
+            Assert.Contains("照片只能是", web.Html);
+            int none = 0;
+            StudentFactory.GetListByPaging(" and studentname='文本照片'", 1, 10, ref none);
+            Assert.Equal(0, none);
 
             int total = 0;
             StudentInfo s = StudentFactory.GetListByPaging(" and studentname='王小五'", 1, 10, ref total)[0];
@@ -117,6 +123,21 @@ namespace SelriTor.DrivingSchool.Tests
             Assert.Null(ExamFactory.Get(a));
             Assert.Null(FinancePayFactory.Get(a, 1));
             Assert.Empty(FinancePayListFactory.GetAll(a, 1, 1));
+            Assert.Contains("该学员不存在", web.Get("studentdetail.aspx?studentid=" + a));
+
+            // the delete right is taken away while the clerk's list is open
+            int kept = Student("列表丙");
+            SiteAdminTests.NewMember("deleter", "pwd");
+            MemberInfo deleter = MemberFactory.GetMemberByMembername("deleter");
+            deleter.Permission.DeleteStudentInfo = true;
+            MemberFactory.UpdateMember(deleter);
+            WebSession clerk = WebSession.LoggedIn("deleter", "pwd");
+            clerk.Get("students.aspx");
+            deleter.Permission.DeleteStudentInfo = false;
+            MemberFactory.UpdateMember(deleter);
+            clerk.Click("删除", ">列表丙<");
+            Assert.NotNull(StudentFactory.GetById(kept));
+            Assert.DoesNotContain(">删除<", clerk.Html);
         }
 
         [Fact]
@@ -158,6 +179,7 @@ namespace SelriTor.DrivingSchool.Tests
             WebSession web = WebSession.LoggedIn();
             web.Get("examkm1.aspx?km=km1");
             Assert.Contains("科目一批量预约成功", web.Submit("btnBatchPost", new Dictionary<string, string>(Ticked(web, "预约甲")) { { "txtkmdate", "2026-12-24" } }));
+            Assert.Contains("window.location.href='examkm1.aspx?km=km1'", web.Html);
             Assert.Equal(Utils.DateToTimestamp(new DateTime(2026, 12, 24)), ExamFactory.Get(a).km1date);
 
             int owing = Student("欠费丙", "本地", true), paid = Student("已缴丁", "本地", true);
@@ -197,25 +219,25 @@ namespace SelriTor.DrivingSchool.Tests
                 Assert.Equal(new[] { 1, 1, booked }, new[] { value(ids["及"], "score"), value(ids["及"], "times"), value(ids["及"], "date") });
                 Assert.DoesNotContain("成绩" + km + "及<", web.Html);
                 web.Click("不及格", ">成绩" + km + "不<");
-                Assert.Equal(new[] { 0, 1, 0 }, new[] { value(ids["不"], "score"), value(ids["不"], "times"), value(ids["不"], "date") });
+                Assert.Equal(new[] { 2, 1, 0 }, new[] { value(ids["不"], "score"), value(ids["不"], "times"), value(ids["不"], "date") });
                 web.Click("取消预约", ">成绩" + km + "消<");
                 Assert.Equal(new[] { 0, 0 }, new[] { value(ids["消"], "date"), value(ids["消"], "times") });
 
                 Assert.Contains("成绩批量提交成功", web.Submit("btnBatchPass", Ticked(web, "成绩" + km + "批及")));
-                Assert.Equal(new[] { 1, booked }, new[] { value(ids["批及"], "score"), value(ids["批及"], "date") });
+                Assert.Equal(new[] { 1, 1, booked }, new[] { value(ids["批及"], "score"), value(ids["批及"], "times"), value(ids["批及"], "date") });
                 web.Get(page);
                 web.Submit("btnBatchNotPass", Ticked(web, "成绩" + km + "批不"));
-                Assert.Equal(new[] { 2, 0 }, new[] { value(ids["批不"], "score"), value(ids["批不"], "date") });
+                Assert.Equal(new[] { 2, 1, 0 }, new[] { value(ids["批不"], "score"), value(ids["批不"], "times"), value(ids["批不"], "date") });
             }
         }
 
         [Fact]
         public void FeesReceivedAndPaidOutUpdateTotalAndDebt()
         {
-            int a = Student("缴费甲");
+            int a = Student("缴费<甲>");
             WebSession web = WebSession.LoggedIn();
             web.Get("finance.aspx?km=km2");
-            Assert.Contains("financepay.aspx?km=km2&amp;studentid=" + a + "\"", web.Row(">缴费甲<"));
+            Assert.Contains("financepay.aspx?km=km2&amp;studentid=" + a + "\"", web.Row(">缴费&lt;甲&gt;<"));
 
             web.Get("financepay.aspx?km=km2&studentid=" + a);
             web.Submit("btnGet", WebSession.Form("txtYingshou", "800", "txtYiShou", "300"));
@@ -223,7 +245,7 @@ namespace SelriTor.DrivingSchool.Tests
             FinancePayInfo get = FinancePayFactory.Get(a, 1);
             Assert.Equal(new[] { 800, 300 }, new[] { get.km2total, get.km2debt });
             Assert.Equal(new[] { 300, 200 }, FinancePayListFactory.GetAll(a, 1, 2).ConvertAll(x => x.payment));
-            Assert.Contains("应收科目二业务费 800 元，欠款 300 元", web.Html);
+            Assert.Contains("学员【缴费&lt;甲&gt;】应收科目二业务费 800 元，欠款 300 元", web.Html);
 
             web.Submit("btnPay", WebSession.Form("txtYingfu", "150", "txtYifu", "150"));
             FinancePayInfo paid = FinancePayFactory.Get(a, 2);

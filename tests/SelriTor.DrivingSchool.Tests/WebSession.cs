@@ -43,7 +43,7 @@ namespace SelriTor.DrivingSchool.Tests
         }
 
         /// <summary>Posts the current page's form back, as the named button or as __doPostBack(eventTarget, eventArgument).</summary>
-        public string Submit(string button, Dictionary<string, string> fields = null, string eventTarget = "", string eventArgument = "", string fileField = null, byte[] file = null)
+        public string Submit(string button, Dictionary<string, string> fields = null, string eventTarget = "", string eventArgument = "", string fileField = null, byte[] file = null, string fileName = "photo.png")
         {
             var form = Fields();
             form["__EVENTTARGET"] = eventTarget;
@@ -54,7 +54,7 @@ namespace SelriTor.DrivingSchool.Tests
                     if (f.Value == null) form.Remove(f.Key); else form[f.Key] = f.Value;
             var body = new MultipartFormDataContent();
             foreach (var f in form) body.Add(new StringContent(f.Value), f.Key);
-            if (fileField != null) body.Add(new ByteArrayContent(file), fileField, "photo.png");
+            if (fileField != null) body.Add(new ByteArrayContent(file), fileField, fileName);
             return Read(client.PostAsync(Url, body).Result);
         }
 

@@ -57,6 +57,9 @@ namespace SelriTor.DrivingSchool.WebClient
 
             string startDate = this.txtStartDate.Text.Trim();
             string endDate = this.txtEndDate.Text.Trim();
+            DateTime date;
+            if (!DateTime.TryParse(startDate + " 0:00:00", out date)) startDate = string.Empty;
+            if (!DateTime.TryParse(endDate + " 23:59:59", out date)) endDate = string.Empty;
             if (startDate != string.Empty && endDate != string.Empty)
             {
                 sqlWhere += string.Format(" and km2date >= {0} and km2date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(startDate + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(endDate + " 23:59:59")));
@@ -115,7 +118,7 @@ namespace SelriTor.DrivingSchool.WebClient
                     int id = System.Convert.ToInt32(this.dgStudents.DataKeys[e.Item.ItemIndex]);
                     List<int> studentIdList = new List<int>();
                     studentIdList.Add(id);
-                    ExamFactory.BatchUpdateKM2Score(0, studentIdList);
+                    ExamFactory.BatchUpdateKM2Score(2, studentIdList);
 
                     //保存成绩后刷新考试次数数据
                     ExamFactory.BatchUpdateKM2Times(studentIdList);
@@ -176,6 +179,7 @@ namespace SelriTor.DrivingSchool.WebClient
             }
 
             ExamFactory.BatchUpdateKM2Score(1, sidList);
+            ExamFactory.BatchUpdateKM2Times(sidList);
 
             Page.ClientScript.RegisterStartupScript(GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目二成绩批量提交成功！');window.location.href='examscore2.aspx';</script>");
         }
@@ -195,6 +199,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
             ExamFactory.BatchUpdateKM2Date(0, sidList);
             ExamFactory.BatchUpdateKM2Score(2, sidList);
+            ExamFactory.BatchUpdateKM2Times(sidList);
 
             Page.ClientScript.RegisterStartupScript(GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目二成绩批量提交成功！');window.location.href='examscore2.aspx';</script>");
         }

@@ -24,6 +24,45 @@ namespace SelriTor.DrivingSchool.WebClient
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			Security.NotLoginRedirect();
+			if (CurrentLoginMember != null)
+			{
+				switch (KMStatus)
+				{
+					case "xf":
+						if (!CurrentLoginMember.Permission.FinanceXf)
+						{
+							Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有学员学费收款的操作权限！"));
+						}
+						break;
+					case "km1":
+						if (!CurrentLoginMember.Permission.FinanceKm1)
+						{
+							Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有科目一业务费收款的操作权限！"));
+						}
+						break;
+					case "km2":
+						if (!CurrentLoginMember.Permission.FinanceKm2)
+						{
+							Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有科目二业务费收款的操作权限！"));
+						}
+						break;
+					case "km3":
+						if (!CurrentLoginMember.Permission.FinanceKm3)
+						{
+							Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有科目三业务费收款的操作权限！"));
+						}
+						break;
+					case "km4":
+						if (!CurrentLoginMember.Permission.FinanceKm4)
+						{
+							Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有科目四业务费收款的操作权限！"));
+						}
+						break;
+					default:
+						Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有学员财务的操作权限！"));
+						break;
+				}
+			}
 
 			if (!Page.IsPostBack)
 			{
@@ -55,31 +94,31 @@ namespace SelriTor.DrivingSchool.WebClient
 			{
 				case "xf":
 					this.txtYingshou.Text = financePayInfo.xfdebt.ToString();
-					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收学费 {1} 元，欠款 {2} 元，收款记录如下：", studentInfo.studentname, financePayInfo.xftotal, financePayInfo.xfdebt);
+					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收学费 {1} 元，欠款 {2} 元，收款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.xftotal, financePayInfo.xfdebt);
 					this.dgFinancePayLists.DataSource = FinancePayListFactory.GetAll(studentId, 1, 0);
 					this.dgFinancePayLists.DataBind();
 					break;
 				case "km1":
 					this.txtYingshou.Text = financePayInfo.km1debt.ToString();
-					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目一业务费 {1} 元，欠款 {2} 元，收款记录如下：", studentInfo.studentname, financePayInfo.km1total, financePayInfo.km1debt);
+					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目一业务费 {1} 元，欠款 {2} 元，收款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km1total, financePayInfo.km1debt);
 					this.dgFinancePayLists.DataSource = FinancePayListFactory.GetAll(studentId, 1, 1);
 					this.dgFinancePayLists.DataBind();
 					break;
 				case "km2":
 					this.txtYingshou.Text = financePayInfo.km2debt.ToString();
-					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目二业务费 {1} 元，欠款 {2} 元，收款记录如下：", studentInfo.studentname, financePayInfo.km2total, financePayInfo.km2debt);
+					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目二业务费 {1} 元，欠款 {2} 元，收款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km2total, financePayInfo.km2debt);
 					this.dgFinancePayLists.DataSource = FinancePayListFactory.GetAll(studentId, 1, 2);
 					this.dgFinancePayLists.DataBind();
 					break;
 				case "km3":
 					this.txtYingshou.Text = financePayInfo.km3debt.ToString();
-					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目三业务费 {1} 元，欠款 {2} 元，收款记录如下：", studentInfo.studentname, financePayInfo.km3total, financePayInfo.km3debt);
+					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目三业务费 {1} 元，欠款 {2} 元，收款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km3total, financePayInfo.km3debt);
 					this.dgFinancePayLists.DataSource = FinancePayListFactory.GetAll(studentId, 1, 3);
 					this.dgFinancePayLists.DataBind();
 					break;
 				case "km4":
 					this.txtYingshou.Text = financePayInfo.km4debt.ToString();
-					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目四业务费 {1} 元，欠款 {2} 元，收款记录如下：", studentInfo.studentname, financePayInfo.km4total, financePayInfo.km4debt);
+					this.lblStudentPayTips.Text = string.Format("学员【{0}】应收科目四业务费 {1} 元，欠款 {2} 元，收款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km4total, financePayInfo.km4debt);
 					this.dgFinancePayLists.DataSource = FinancePayListFactory.GetAll(studentId, 1, 4);
 					this.dgFinancePayLists.DataBind();
 					break;
@@ -106,31 +145,31 @@ namespace SelriTor.DrivingSchool.WebClient
 			{
 				case "xf":
 					this.txtYingfu.Text = financePayInfo.xfdebt.ToString();
-					this.ltlYingfutips.Text = string.Format("学员【{0}】应付学费 {1} 元，欠款 {2} 元，付款记录如下：", studentInfo.studentname, financePayInfo.xftotal, financePayInfo.xfdebt);
+					this.ltlYingfutips.Text = string.Format("学员【{0}】应付学费 {1} 元，欠款 {2} 元，付款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.xftotal, financePayInfo.xfdebt);
 					this.dgStudentYingfu.DataSource = FinancePayListFactory.GetAll(studentId, 2, 0);
 					this.dgStudentYingfu.DataBind();
 					break;
 				case "km1":
 					this.txtYingfu.Text = financePayInfo.km1debt.ToString();
-					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目一业务费 {1} 元，欠款 {2} 元，付款记录如下：", studentInfo.studentname, financePayInfo.km1total, financePayInfo.km1debt);
+					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目一业务费 {1} 元，欠款 {2} 元，付款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km1total, financePayInfo.km1debt);
 					this.dgStudentYingfu.DataSource = FinancePayListFactory.GetAll(studentId, 2, 1);
 					this.dgStudentYingfu.DataBind();
 					break;
 				case "km2":
 					this.txtYingfu.Text = financePayInfo.km2debt.ToString();
-					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目二业务费 {1} 元，欠款 {2} 元，付款记录如下：", studentInfo.studentname, financePayInfo.km2total, financePayInfo.km2debt);
+					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目二业务费 {1} 元，欠款 {2} 元，付款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km2total, financePayInfo.km2debt);
 					this.dgStudentYingfu.DataSource = FinancePayListFactory.GetAll(studentId, 2, 2);
 					this.dgStudentYingfu.DataBind();
 					break;
 				case "km3":
 					this.txtYingfu.Text = financePayInfo.km3debt.ToString();
-					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目三业务费 {1} 元，欠款 {2} 元，付款记录如下：", studentInfo.studentname, financePayInfo.km3total, financePayInfo.km3debt);
+					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目三业务费 {1} 元，欠款 {2} 元，付款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km3total, financePayInfo.km3debt);
 					this.dgStudentYingfu.DataSource = FinancePayListFactory.GetAll(studentId, 2, 3);
 					this.dgStudentYingfu.DataBind();
 					break;
 				case "km4":
 					this.txtYingfu.Text = financePayInfo.km4debt.ToString();
-					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目四业务费 {1} 元，欠款 {2} 元，付款记录如下：", studentInfo.studentname, financePayInfo.km4total, financePayInfo.km4debt);
+					this.ltlYingfutips.Text = string.Format("学员【{0}】应付科目四业务费 {1} 元，欠款 {2} 元，付款记录如下：", Server.HtmlEncode(studentInfo.studentname), financePayInfo.km4total, financePayInfo.km4debt);
 					this.dgStudentYingfu.DataSource = FinancePayListFactory.GetAll(studentId, 2, 4);
 					this.dgStudentYingfu.DataBind();
 					break;

@@ -61,6 +61,9 @@ namespace SelriTor.DrivingSchool.WebClient
 							Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有科目四业务费收款的操作权限！"));
 						}
 						break;
+					default:
+						Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("您没有学员财务的操作权限！"));
+						break;
 				}
 			}
 

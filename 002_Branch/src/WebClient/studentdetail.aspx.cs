@@ -54,6 +54,10 @@ namespace SelriTor.DrivingSchool.WebClient
 				int studentid = DSRequest.GetQueryInt("studentid", 0);
 
 				StudentInfo studentinfo = StudentFactory.GetById(studentid);
+				if (studentinfo == null)
+				{
+					Response.Redirect("tips.aspx?tips=" + Server.UrlEncode("该学员不存在！"));
+				}
 
 				lbladdress.Text = studentinfo.address;
 				lblcartype.Text = studentinfo.cartype;
@@ -67,7 +71,7 @@ namespace SelriTor.DrivingSchool.WebClient
 					lblschool.Text = schoolinfo.schoolname;
 				}
 				lblsignupdate.Text = studentinfo.signupdate.ToShortDateString();
-				lblstudentname.Text = studentinfo.studentname;
+				lblstudentname.Text = Server.HtmlEncode(studentinfo.studentname);
 				lblstudentno.Text = studentinfo.studentno;
 				lblstudentpin.Text = studentinfo.studentpin;
 				lblPostToCheguan.Text = studentinfo.ispostto ? "已送车管所受理" : "未送车管所受理";

@@ -133,7 +133,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
 			if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
 			{
-				if (e.CommandArgument.ToString() == "DeleteData")
+				if (e.CommandArgument.ToString() == "DeleteData" && IsDelete)
 				{
 					id = System.Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
 

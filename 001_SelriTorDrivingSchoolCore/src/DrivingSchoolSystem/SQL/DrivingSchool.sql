@@ -110,7 +110,7 @@ create table FinancePayLists (
 	kmstatus int not null default 0
 )
 GO
--- 初始管理员 admin，密码 admin (MD5)，拥有全部权限
+-- 初始管理员 admin，密码 admin (MD5，首次登录时改存为加盐哈希)，拥有全部权限
 insert into Members (membername, memberpwd, jobname, isfobiden, userstyle, addstudentinfo, updatestudentinfo, deletestudentinfo, schoolmanage, carmanage, posttocheguan, exammanage, scoremanage, financexf, financekm1, financekm2, financekm3, financekm4, membermanage)
 values ('admin', '21232f297a57a5a743894a0e4a801fc3', N'系统管理员', 0, '', 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1)
 GO

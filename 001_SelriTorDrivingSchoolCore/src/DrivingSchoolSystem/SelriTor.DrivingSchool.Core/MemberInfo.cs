@@ -28,7 +28,7 @@ namespace SelriTor.DrivingSchool.Core
 		}
 		private string _Memberpwd=string.Empty;
 		/// <summary>
-		/// 密码(MD5)
+		/// 密码(加盐哈希，旧数据为MD5)
 		/// </summary>
 		public string Memberpwd
 		{

@@ -14,10 +14,16 @@ namespace SelriTor.DrivingSchool.Core
 		public static bool Login(string membername, string memberpwd, out string msg)
 		{
 			MemberInfo member = MemberFactory.GetMemberByMembername(membername);
-			if (member == null || member.Memberpwd != Utils.MD5(memberpwd))
+			if (member == null || !Utils.CheckPassword(memberpwd, member.Memberpwd))
 			{
 				msg = "登录帐号或者密码错误！";
 				return false;
+			}
+			if (!Utils.IsPasswordHash(member.Memberpwd))
+			{
+				// 旧的MD5密码，登录成功后改存为加盐哈希
+				member.Memberpwd = Utils.HashPassword(memberpwd);
+				MemberFactory.UpdateMember(member);
 			}
 			if (member.IsFobiden)
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 namespace SelriTor.DrivingSchool.Core
 {
@@ -38,6 +39,53 @@ namespace SelriTor.DrivingSchool.Core
 				sb.Append(b.ToString("x2"));
 			}
 			return sb.ToString();
+		}
+
+		/// <summary>
+		/// 密码的加盐哈希(PBKDF2-SHA256)，格式：盐$哈希
+		/// </summary>
+		public static string HashPassword(string pwd)
+		{
+			byte[] salt = new byte[12];
+			using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+			{
+				rng.GetBytes(salt);
+			}
+			return HashPassword(pwd, salt);
+		}
+
+		private static string HashPassword(string pwd, byte[] salt)
+		{
+			using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(pwd, salt, 10000, HashAlgorithmName.SHA256))
+			{
+				return Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(pbkdf2.GetBytes(24));
+			}
+		}
+
+		/// <summary>
+		/// 校验密码，兼容旧的MD5密码
+		/// </summary>
+		public static bool CheckPassword(string pwd, string stored)
+		{
+			if (!IsPasswordHash(stored)) return stored == MD5(pwd);
+			return stored == HashPassword(pwd, Convert.FromBase64String(stored.Split('$')[0]));
+		}
+
+		/// <summary>
+		/// 是否为加盐哈希(否则为旧的MD5密码)
+		/// </summary>
+		public static bool IsPasswordHash(string stored)
+		{
+			return stored.IndexOf('$') > 0;
+		}
+
+		/// <summary>
+		/// 是否为图片文件(jpg、jpeg、gif、png、bmp)
+		/// </summary>
+		public static bool IsImageFile(string filename)
+		{
+			string ext = Path.GetExtension(filename).ToLower();
+			return ext == ".jpg" || ext == ".jpeg" || ext == ".gif" || ext == ".png" || ext == ".bmp";
 		}
 
 		/// <summary>

@@ -15,7 +15,9 @@
         <HeaderStyle CssClass="tablehead" />
         <Columns>
             <asp:BoundColumn DataField="studentno" HeaderText="学号" />
-            <asp:BoundColumn DataField="studentname" HeaderText="姓名" />
+            <asp:TemplateColumn HeaderText="姓名">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("studentname"))) %></ItemTemplate>
+            </asp:TemplateColumn>
             <asp:BoundColumn DataField="studentpin" HeaderText="身份证" />
             <asp:BoundColumn DataField="cityarea" HeaderText="地区" />
             <asp:TemplateColumn HeaderText="分校">

@@ -19,7 +19,7 @@
             </asp:TemplateColumn>
             <asp:BoundColumn DataField="studentno" HeaderText="学号" />
             <asp:TemplateColumn HeaderText="姓名">
-                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Eval("studentname") %></a></ItemTemplate>
+                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Server.HtmlEncode(Convert.ToString(Eval("studentname"))) %></a></ItemTemplate>
             </asp:TemplateColumn>
             <asp:BoundColumn DataField="studentpin" HeaderText="身份证" />
             <asp:BoundColumn DataField="cityarea" HeaderText="地区" />

@@ -232,7 +232,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
             if (isOk)
             {
-                Page.ClientScript.RegisterStartupScript(this.GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('" + tips + "！');window.location.href='examkm1.aspx';</script>");
+                Page.ClientScript.RegisterStartupScript(this.GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('" + tips + "！');window.location.href='examkm1.aspx?km=" + Server.UrlEncode(this.KMStatus) + "';</script>");
             }
         }
 
@@ -266,7 +266,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
             if (tips.ToString() != string.Empty)
             {
-                lblYuYueTips.Text = "预约不成功，因如下学员欠费：" + tips.ToString();
+                lblYuYueTips.Text = "预约不成功，因如下学员欠费：" + Server.HtmlEncode(tips.ToString());
                 return false;
             }
 

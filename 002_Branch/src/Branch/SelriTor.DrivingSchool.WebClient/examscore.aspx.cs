@@ -44,6 +44,9 @@ namespace SelriTor.DrivingSchool.WebClient
 
             string username = txtStartDate.Text.Trim();
             string fullname = txtEndDate.Text.Trim();
+            DateTime date;
+            if (!DateTime.TryParse(username + " 0:00:00", out date)) username = string.Empty;
+            if (!DateTime.TryParse(fullname + " 23:59:59", out date)) fullname = string.Empty;
             if (username != string.Empty && fullname != string.Empty)
             {
                 sqlwhere += string.Format(" and km1date >= {0} and km1date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(username + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(fullname + " 23:59:59")));
@@ -95,7 +98,7 @@ namespace SelriTor.DrivingSchool.WebClient
                     int id = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
                     List<int> ids = new List<int>();
                     ids.Add(id);
-                    ExamFactory.BatchUpdateKM1Score(0, ids);
+                    ExamFactory.BatchUpdateKM1Score(2, ids);
                     ExamFactory.BatchUpdateKM1Times(ids);
                     ExamFactory.BatchUpdateKM1Date(0, ids);
                     LoadPageData();
@@ -134,6 +137,7 @@ namespace SelriTor.DrivingSchool.WebClient
             }
 
             ExamFactory.BatchUpdateKM1Score(1, ids);
+            ExamFactory.BatchUpdateKM1Times(ids);
             Page.ClientScript.RegisterStartupScript(this.GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目一成绩批量提交成功！');window.location.href='examscore1.aspx';</script>");
         }
 
@@ -152,6 +156,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
             ExamFactory.BatchUpdateKM1Date(0, ids);
             ExamFactory.BatchUpdateKM1Score(2, ids);
+            ExamFactory.BatchUpdateKM1Times(ids);
             Page.ClientScript.RegisterStartupScript(this.GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目一成绩批量提交成功！');window.location.href='examscore1.aspx';</script>");
         }
 

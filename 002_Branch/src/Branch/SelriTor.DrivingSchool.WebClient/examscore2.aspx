@@ -27,7 +27,7 @@
                 <ItemTemplate><asp:CheckBox ID="chkIsSelect" runat="server" /></ItemTemplate>
             </asp:TemplateColumn>
             <asp:TemplateColumn HeaderText="姓名">
-                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Eval("studentname") %></a></ItemTemplate>
+                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Server.HtmlEncode(Convert.ToString(Eval("studentname"))) %></a></ItemTemplate>
             </asp:TemplateColumn>
             <asp:TemplateColumn HeaderText="考试日期">
                 <ItemTemplate><%# SelriTor.DrivingSchool.Core.Utils.TimestampToDate((int)Eval("km2date")).ToString("yyyy-MM-dd") %></ItemTemplate>

@@ -33,7 +33,7 @@
         <Columns>
             <asp:BoundColumn DataField="studentno" HeaderText="学号" />
             <asp:TemplateColumn HeaderText="姓名">
-                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Eval("studentname") %></a></ItemTemplate>
+                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Server.HtmlEncode(Convert.ToString(Eval("studentname"))) %></a></ItemTemplate>
             </asp:TemplateColumn>
             <asp:TemplateColumn HeaderText="分校">
                 <ItemTemplate><%# GetSchoolName(Eval("schoolid")) %></ItemTemplate>

@@ -34,7 +34,7 @@ namespace SelriTor.DrivingSchool.WebClient
             {
                 LoginMember loginMember = Security.Check();
                 MemberInfo member = MemberFactory.GetMemberByMembername(loginMember.username);
-                member.Memberpwd = Utils.MD5(pwd1);
+                member.Memberpwd = Utils.HashPassword(pwd1);
                 MemberFactory.UpdateMember(member);
                 Response.Redirect("tips.aspx?tips=" + Server.UrlEncode(@"成功修改密码，请记住新密码，再下次登录请用新密码登录！"));
             }

@@ -32,7 +32,7 @@
         <Columns>
             <asp:BoundColumn DataField="studentno" HeaderText="学号" />
             <asp:TemplateColumn HeaderText="姓名">
-                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Eval("studentname") %></a></ItemTemplate>
+                <ItemTemplate><a href="studentdetail.aspx?studentid=<%# Eval("studentid") %>"><%# Server.HtmlEncode(Convert.ToString(Eval("studentname"))) %></a></ItemTemplate>
             </asp:TemplateColumn>
             <asp:TemplateColumn HeaderText="报名日期">
                 <ItemTemplate><%# Eval("signupdate", "{0:yyyy-MM-dd}") %></ItemTemplate>

@@ -61,6 +61,9 @@ namespace SelriTor.DrivingSchool.WebClient
             string b, e;
             b = txtStartDate.Text.Trim();
             e = txtEndDate.Text.Trim();
+            DateTime date;
+            if (!DateTime.TryParse(b + " 0:00:00", out date)) b = string.Empty;
+            if (!DateTime.TryParse(e + " 23:59:59", out date)) e = string.Empty;
             if ((b != string.Empty) && (e != string.Empty))
             {
                 strWhere += string.Format(" and km4date >= {0} and km4date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(b + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(e + " 23:59:59")));
@@ -112,7 +115,7 @@ namespace SelriTor.DrivingSchool.WebClient
                     int examid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
                     List<int> ids = new List<int>();
                     ids.Add(examid);
-                    ExamFactory.BatchUpdateKM4Score(0, ids);
+                    ExamFactory.BatchUpdateKM4Score(2, ids);
                     ExamFactory.BatchUpdateKM4Times(ids);
                     ExamFactory.BatchUpdateKM4Date(0, ids);
                     LoadPageData();
@@ -159,6 +162,7 @@ namespace SelriTor.DrivingSchool.WebClient
             }
 
             ExamFactory.BatchUpdateKM4Score(1, ids);//及格
+            ExamFactory.BatchUpdateKM4Times(ids);
             Page.ClientScript.RegisterStartupScript(GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目四成绩批量提交成功！');window.location.href='examscore4.aspx';</script>");
         }
 
@@ -176,6 +180,7 @@ namespace SelriTor.DrivingSchool.WebClient
 
             ExamFactory.BatchUpdateKM4Date(0, ids);
             ExamFactory.BatchUpdateKM4Score(2, ids);//不及格
+            ExamFactory.BatchUpdateKM4Times(ids);
             Page.ClientScript.RegisterStartupScript(GetType(), "SaveStudentTips", "<script language=\"javascript\">alert('科目四成绩批量提交成功！');window.location.href='examscore4.aspx';</script>");
         }
 

@@ -71,16 +71,16 @@ namespace SelriTor.DrivingSchool.WebClient
                 }
                 try
                 {
-                    ddlcartype.Items.FindByValue(s.cartype).Selected = true;
-                    ddlcityarea.Items.FindByValue(s.cityarea).Selected = true;
-                    ddlschool.Items.FindByValue(s.schoolid.ToString()).Selected = true;
+                    ddlcartype.SelectedIndex = ddlcartype.Items.IndexOf(ddlcartype.Items.FindByValue(s.cartype));
+                    ddlcityarea.SelectedIndex = ddlcityarea.Items.IndexOf(ddlcityarea.Items.FindByValue(s.cityarea));
+                    ddlschool.SelectedIndex = ddlschool.Items.IndexOf(ddlschool.Items.FindByValue(s.schoolid.ToString()));
 
                 }
                 catch { }
             }
             else if (Action == "add")
             {
-                txtstudentno.Text = now.ToString("yyyMMddhhmmss");
+                txtstudentno.Text = now.ToString("yyyMMddHHmmss");
                 txtsignupdate.Text = now.ToString("yyyy-MM-dd");
             }
         }
@@ -102,7 +102,7 @@ namespace SelriTor.DrivingSchool.WebClient
                 }
                 else
                 {
-                    s.motoenddate = motoenddate;
+                    s.motoenddate = DateTime.Now;
                 }
                 s.phone = txtphone.Text.Trim();
                 s.remark = txtremark.Text;
@@ -124,6 +124,11 @@ namespace SelriTor.DrivingSchool.WebClient
 
                 if (fuPhoto.FileContent.Length > 0)
                 {
+                    if (!Utils.IsImageFile(fuPhoto.FileName))
+                    {
+                        ltlShowTips.Text = "照片只能是jpg、jpeg、gif、png、bmp格式的图片！";
+                        return;
+                    }
                     string filename = Utils.GetRandomFilename(fuPhoto.FileName);
                     string year = DateTime.Now.Year.ToString();
                     string month = DateTime.Now.Month.ToString();
@@ -162,7 +167,7 @@ namespace SelriTor.DrivingSchool.WebClient
                 }
                 else
                 {
-                    s.motoenddate = motoenddate;
+                    s.motoenddate = DateTime.Now;
                     s.ismoto = false;
                 }
                 s.phone = txtphone.Text.Trim();
@@ -185,6 +190,11 @@ namespace SelriTor.DrivingSchool.WebClient
 
                 if (fuPhoto.FileContent.Length > 0)
                 {
+                    if (!Utils.IsImageFile(fuPhoto.FileName))
+                    {
+                        ltlShowTips.Text = "照片只能是jpg、jpeg、gif、png、bmp格式的图片！";
+                        return;
+                    }
                     string filename = Utils.GetRandomFilename(fuPhoto.FileName);
                     string year = DateTime.Now.Year.ToString();
                     string month = DateTime.Now.Month.ToString();
