@@ -19,16 +19,16 @@ namespace SelriTor.DrivingSchool.Core
 				msg = "登录帐号或者密码错误！";
 				return false;
 			}
+			if (member.IsFobiden)
+			{
+				msg = "该帐号已被禁用，不能登录！";
+				return false;
+			}
 			if (!Utils.IsPasswordHash(member.Memberpwd))
 			{
 				// 旧的MD5密码，登录成功后改存为加盐哈希
 				member.Memberpwd = Utils.HashPassword(memberpwd);
 				MemberFactory.UpdateMember(member);
-			}
-			if (member.IsFobiden)
-			{
-				msg = "该帐号已被禁用，不能登录！";
-				return false;
 			}
 			LoginMember loginMember = new LoginMember();
 			loginMember.username = member.Membername;
