@@ -5,8 +5,8 @@
 #   ./run.sh test    build, start everything on a fresh database, run the tests, stop
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
-WEBROOT=$ROOT/002_Branch/src/Branch/SelriTor.DrivingSchool.WebClient
-SCHEMA=$ROOT/001_SelriTorDrivingSchoolCore/src/DrivingSchoolSystem/SQL/DrivingSchool.sql
+WEBROOT=$ROOT/SelriTor.DrivingSchool.WebClient
+SCHEMA=$ROOT/SQL/DrivingSchool.sql
 TDS=$ROOT/stubs/TdsServer/bin/Release/net10.0/TdsServer.dll
 DATA=${DATA:-$ROOT/data}
 RUN=$ROOT/data/run
