@@ -90,19 +90,19 @@ namespace SelriTor.DrivingSchool.WebClient
                 sqlwhere += string.Format(" and (studentno like '%{0}%' or studentname like '%{0}%' or studentpin like '%{0}%') ", kw);
             }
 
-            string username = txtStartDate.Text.Trim().Replace("'", "''");
-            string fullname = txtEndDate.Text.Trim().Replace("'", "''");
-            if (username != string.Empty && fullname != string.Empty)
+            string startDate = txtStartDate.Text.Trim().Replace("'", "''");
+            string endDate = txtEndDate.Text.Trim().Replace("'", "''");
+            if (startDate != string.Empty && endDate != string.Empty)
             {
-                sqlwhere += string.Format(" and signupdate >= '{0} 0:00:00' and signupdate <= '{1} 23:59:59' ", username, fullname);
+                sqlwhere += string.Format(" and signupdate >= '{0} 0:00:00' and signupdate <= '{1} 23:59:59' ", startDate, endDate);
             }
-            else if (username != string.Empty)
+            else if (startDate != string.Empty)
             {
-                sqlwhere += string.Format(" and signupdate >= '{0} 0:00:00' ", username);
+                sqlwhere += string.Format(" and signupdate >= '{0} 0:00:00' ", startDate);
             }
-            else if (fullname != string.Empty)
+            else if (endDate != string.Empty)
             {
-                sqlwhere += string.Format(" and signupdate <= '{0} 23:59:59' ", fullname);
+                sqlwhere += string.Format(" and signupdate <= '{0} 23:59:59' ", endDate);
             }
 
             string schoolid = ddlschool.SelectedValue;
@@ -195,20 +195,18 @@ namespace SelriTor.DrivingSchool.WebClient
             }
 
             bool isOk = true;
-            string tkdate = txtkmdate.Text.Trim();
-            DateTime ritGetDate = DateTime.Parse(tkdate);
-            int ret_val_views = Utils.DateToTimestamp(ritGetDate);
+            int kmdate = Utils.DateToTimestamp(DateTime.Parse(txtkmdate.Text.Trim()));
 
             string tips = string.Empty;
 
             if (this.KMStatus == "km1")
             {
-                ExamFactory.BatchUpdateKM1Date(ret_val_views, ids);
+                ExamFactory.BatchUpdateKM1Date(kmdate, ids);
                 tips = "科目一批量预约成功!";
             }
             else if (this.KMStatus == "km2")
             {
-                ExamFactory.BatchUpdateKM2Date(ret_val_views, ids);
+                ExamFactory.BatchUpdateKM2Date(kmdate, ids);
                 tips = "科目二批量预约成功!";
             }
             else if (this.KMStatus == "km3")
@@ -216,7 +214,7 @@ namespace SelriTor.DrivingSchool.WebClient
                 isOk = CheckIsCanKM(ids);
                 if (isOk)
                 {
-                    ExamFactory.BatchUpdateKM3Date(ret_val_views, ids);
+                    ExamFactory.BatchUpdateKM3Date(kmdate, ids);
                     tips = "科目三批量预约成功!";
                 }
             }
@@ -225,7 +223,7 @@ namespace SelriTor.DrivingSchool.WebClient
                 isOk = CheckIsCanKM(ids);
                 if (isOk)
                 {
-                    ExamFactory.BatchUpdateKM4Date(ret_val_views, ids);
+                    ExamFactory.BatchUpdateKM4Date(kmdate, ids);
                     tips = "科目四批量预约成功!";
                 }
             }
@@ -245,20 +243,20 @@ namespace SelriTor.DrivingSchool.WebClient
                 var info = FinancePayFactory.Get(id, 1);
                 if (info == null)
                 {
-                    var athInfo = StudentFactory.GetById(id);
-                    if (athInfo != null)
+                    var studentInfo = StudentFactory.GetById(id);
+                    if (studentInfo != null)
                     {
-                        tips.Append(athInfo.studentname + ",");
+                        tips.Append(studentInfo.studentname + ",");
                     }
                 }
                 else
                 {
                     if (info.xfdebt != 0 || info.km1debt != 0 || info.km2debt != 0)
                     {
-                        var athInfo = StudentFactory.GetById(info.studentid);
-                        if (athInfo != null)
+                        var studentInfo = StudentFactory.GetById(info.studentid);
+                        if (studentInfo != null)
                         {
-                            tips.Append(athInfo.studentname + ",");
+                            tips.Append(studentInfo.studentname + ",");
                         }
                     }
                 }

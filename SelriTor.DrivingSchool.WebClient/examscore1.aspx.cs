@@ -42,22 +42,22 @@ namespace SelriTor.DrivingSchool.WebClient
                 sqlwhere += string.Format(" and studentname like '%{0}%' ", kw.Replace("'", "''"));
             }
 
-            string username = txtStartDate.Text.Trim();
-            string fullname = txtEndDate.Text.Trim();
+            string startDate = txtStartDate.Text.Trim();
+            string endDate = txtEndDate.Text.Trim();
             DateTime date;
-            if (!DateTime.TryParse(username + " 0:00:00", out date)) username = string.Empty;
-            if (!DateTime.TryParse(fullname + " 23:59:59", out date)) fullname = string.Empty;
-            if (username != string.Empty && fullname != string.Empty)
+            if (!DateTime.TryParse(startDate + " 0:00:00", out date)) startDate = string.Empty;
+            if (!DateTime.TryParse(endDate + " 23:59:59", out date)) endDate = string.Empty;
+            if (startDate != string.Empty && endDate != string.Empty)
             {
-                sqlwhere += string.Format(" and km1date >= {0} and km1date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(username + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(fullname + " 23:59:59")));
+                sqlwhere += string.Format(" and km1date >= {0} and km1date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(startDate + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(endDate + " 23:59:59")));
             }
-            else if (username != string.Empty)
+            else if (startDate != string.Empty)
             {
-                sqlwhere += string.Format(" and km1date >= {0} ", Utils.DateToTimestamp(DateTime.Parse(username + " 0:00:00")));
+                sqlwhere += string.Format(" and km1date >= {0} ", Utils.DateToTimestamp(DateTime.Parse(startDate + " 0:00:00")));
             }
-            else if (fullname != string.Empty)
+            else if (endDate != string.Empty)
             {
-                sqlwhere += string.Format(" and km1date <= {0} ", Utils.DateToTimestamp(DateTime.Parse(fullname + " 23:59:59")));
+                sqlwhere += string.Format(" and km1date <= {0} ", Utils.DateToTimestamp(DateTime.Parse(endDate + " 23:59:59")));
             }
 
             int pagesize = 100;

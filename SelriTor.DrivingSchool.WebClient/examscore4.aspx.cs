@@ -58,23 +58,23 @@ namespace SelriTor.DrivingSchool.WebClient
                 strWhere += string.Format(" and studentname like '%{0}%' ", kw.Replace("'", "''"));
             }
 
-            string b, e;
-            b = txtStartDate.Text.Trim();
-            e = txtEndDate.Text.Trim();
+            string startDate, endDate;
+            startDate = txtStartDate.Text.Trim();
+            endDate = txtEndDate.Text.Trim();
             DateTime date;
-            if (!DateTime.TryParse(b + " 0:00:00", out date)) b = string.Empty;
-            if (!DateTime.TryParse(e + " 23:59:59", out date)) e = string.Empty;
-            if ((b != string.Empty) && (e != string.Empty))
+            if (!DateTime.TryParse(startDate + " 0:00:00", out date)) startDate = string.Empty;
+            if (!DateTime.TryParse(endDate + " 23:59:59", out date)) endDate = string.Empty;
+            if ((startDate != string.Empty) && (endDate != string.Empty))
             {
-                strWhere += string.Format(" and km4date >= {0} and km4date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(b + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(e + " 23:59:59")));
+                strWhere += string.Format(" and km4date >= {0} and km4date <= {1} ", Utils.DateToTimestamp(DateTime.Parse(startDate + " 0:00:00")), Utils.DateToTimestamp(DateTime.Parse(endDate + " 23:59:59")));
             }
-            else if (b != string.Empty)
+            else if (startDate != string.Empty)
             {
-                strWhere += string.Format(" and km4date >= {0} ", Utils.DateToTimestamp(DateTime.Parse(b + " 0:00:00")));
+                strWhere += string.Format(" and km4date >= {0} ", Utils.DateToTimestamp(DateTime.Parse(startDate + " 0:00:00")));
             }
-            else if (e != string.Empty)
+            else if (endDate != string.Empty)
             {
-                strWhere += string.Format(" and km4date <= {0} ", Utils.DateToTimestamp(DateTime.Parse(e + " 23:59:59")));
+                strWhere += string.Format(" and km4date <= {0} ", Utils.DateToTimestamp(DateTime.Parse(endDate + " 23:59:59")));
             }
 
             int pageSize = 100;
@@ -103,18 +103,18 @@ namespace SelriTor.DrivingSchool.WebClient
             {
                 if (e.CommandArgument.ToString() == "pass")
                 {
-                    int examid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
+                    int studentid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
                     List<int> ids = new List<int>();
-                    ids.Add(examid);
+                    ids.Add(studentid);
                     ExamFactory.BatchUpdateKM4Score(1, ids);
                     ExamFactory.BatchUpdateKM4Times(ids);
                     LoadPageData();
                 }
                 else if (e.CommandArgument.ToString() == "notpass")
                 {
-                    int examid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
+                    int studentid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
                     List<int> ids = new List<int>();
-                    ids.Add(examid);
+                    ids.Add(studentid);
                     ExamFactory.BatchUpdateKM4Score(2, ids);
                     ExamFactory.BatchUpdateKM4Times(ids);
                     ExamFactory.BatchUpdateKM4Date(0, ids);
@@ -122,9 +122,9 @@ namespace SelriTor.DrivingSchool.WebClient
                 }
                 else if (e.CommandArgument.ToString() == "cancel")
                 {
-                    int examid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
+                    int studentid = Convert.ToInt32(dgStudents.DataKeys[e.Item.ItemIndex]);
                     List<int> ids = new List<int>();
-                    ids.Add(examid);
+                    ids.Add(studentid);
                     ExamFactory.BatchUpdateKM4Date(0, ids);
                     LoadPageData();
                 }

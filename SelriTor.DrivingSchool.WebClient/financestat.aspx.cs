@@ -43,8 +43,7 @@ namespace SelriTor.DrivingSchool.WebClient
             DateTime enddate = DateTime.Parse(txtEndDate.Text.Trim());
             int schoolid = int.Parse(ddlschool.SelectedValue);
 
-            FinanceStatInfo info = FinanceStatFactory.GetPayStat(startdate, enddate, schoolid);
-            StatInfo = info;
+            StatInfo = FinanceStatFactory.GetPayStat(startdate, enddate, schoolid);
         }
     }
 }

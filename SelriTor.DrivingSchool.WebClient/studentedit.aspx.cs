@@ -80,7 +80,7 @@ namespace SelriTor.DrivingSchool.WebClient
             }
             else if (Action == "add")
             {
-                txtstudentno.Text = now.ToString("yyyMMddHHmmss");
+                txtstudentno.Text = now.ToString("yyyyMMddHHmmss");
                 txtsignupdate.Text = now.ToString("yyyy-MM-dd");
             }
         }
