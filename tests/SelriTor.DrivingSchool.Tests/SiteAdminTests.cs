@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SelriTor.DrivingSchool.Tests
 {
-    /// <summary>Jobs 1-7 and 16 over HTTP against the site run.sh test starts.</summary>
+    /// <summary>Login, frames, skins, passwords, members, schools, cars and tips over HTTP against the site run.sh test starts.</summary>
     public class SiteAdminTests
     {
         internal static void NewMember(string name, string pwd, bool fobiden = false)

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SelriTor.DrivingSchool.Tests
 {
-    /// <summary>Jobs 8-15 over HTTP against the site run.sh test starts.</summary>
+    /// <summary>Students, their lists, the vehicle office, exams and fees over HTTP against the site run.sh test starts.</summary>
     public class SiteStudentTests
     {
         /// <summary>A student as studentedit.aspx enrols one: the Students row and its Exams row.</summary>
