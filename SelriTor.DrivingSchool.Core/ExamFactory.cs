@@ -179,12 +179,12 @@ namespace SelriTor.DrivingSchool.Core
                 myCommand.Parameters.Add("@fldName", System.Data.SqlDbType.NVarChar).Value = "*";
                 myCommand.Parameters.Add("@pageSize", System.Data.SqlDbType.Int).Value = pageSize;
                 myCommand.Parameters.Add("@page", System.Data.SqlDbType.Int).Value = pageIndex;
-                SqlParameter parameter_1 = new SqlParameter("@pageCount", System.Data.SqlDbType.Int);
-                parameter_1.Direction = ParameterDirection.Output;
-                myCommand.Parameters.Add(parameter_1);
-                SqlParameter parameter_2 = new SqlParameter("@Counts", System.Data.SqlDbType.Int);
-                parameter_2.Direction = ParameterDirection.Output;
-                myCommand.Parameters.Add(parameter_2);
+                SqlParameter pageCount = new SqlParameter("@pageCount", System.Data.SqlDbType.Int);
+                pageCount.Direction = ParameterDirection.Output;
+                myCommand.Parameters.Add(pageCount);
+                SqlParameter counts = new SqlParameter("@Counts", System.Data.SqlDbType.Int);
+                counts.Direction = ParameterDirection.Output;
+                myCommand.Parameters.Add(counts);
                 myCommand.Parameters.Add("@fldSort", System.Data.SqlDbType.NVarChar).Value = "studentid";
                 myCommand.Parameters.Add("@Sort", System.Data.SqlDbType.Bit).Value = 1;
                 myCommand.Parameters.Add("@strCondition", System.Data.SqlDbType.NVarChar).Value = whereSql;
